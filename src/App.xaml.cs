@@ -11,7 +11,7 @@ namespace AddNewRowToGenericListSample
         [System.Diagnostics.DebuggerNonUserCodeAttribute()]
         public void InitializeComponent()
         {
-            this.StartupUri = new System.Uri("Window1.xaml", System.UriKind.Relative);
+            this.StartupUri = new Uri("Window1.xaml", UriKind.Relative);
         }
 
         /// <summary>
@@ -21,7 +21,7 @@ namespace AddNewRowToGenericListSample
         [System.STAThreadAttribute()]
         public static void Main()
         {
-            AddNewRowToGenericListSample.App app = new AddNewRowToGenericListSample.App();
+            App app = new App();
             app.InitializeComponent();
             app.Run();
         }
