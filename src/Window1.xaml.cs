@@ -67,9 +67,9 @@ namespace AddNewRowToGenericListSample
         {
             GridViewItemsControl owner = this.RadGridView1.ItemsControl;
             owner.Focus();
-            KeyEventArgs KeyDownEventArgs = new KeyEventArgs(Keyboard.PrimaryDevice, Keyboard.PrimaryDevice.ActiveSource, 0, Key.Insert);
-            KeyDownEventArgs.RoutedEvent = UIElement.KeyDownEvent;
-            InputManager.Current.ProcessInput(KeyDownEventArgs);
+            KeyEventArgs keyDownEventArgs = new KeyEventArgs(Keyboard.PrimaryDevice, Keyboard.PrimaryDevice.ActiveSource, 0, Key.Insert);
+            keyDownEventArgs.RoutedEvent = UIElement.KeyDownEvent;
+            InputManager.Current.ProcessInput(keyDownEventArgs);
         }
     }
 
